@@ -157,7 +157,13 @@ public class ChangeRoadEnv : MonoBehaviour {
 	}
 
 	// 레벨설정
+	// The road sections of the level that the ground shows at start: Level1 for grass, Level2 for
+	// snow, Level3 for dry.
 	private void setLevel()
 	{
+		string level = "Level" + (System.Array.IndexOf(new string[] { "grassground", "snowground", "dryground" }, goGround.GetComponent<Renderer>().material.name.Split(' ')[0]) + 1);
+		goRoad = GameObject.Find("track_jungle/" + level);
+		goRoad1 = GameObject.Find("track_jungle1/" + level);
+		goRoad2 = GameObject.Find("track_jungle2/" + level);
 	}
 }

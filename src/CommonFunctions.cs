@@ -65,7 +65,9 @@ public class CommonFunctions : MonoBehaviour
 
 	static public string getGameDictionaryData(string levelKey)
 	{
-		// A missing key throws KeyNotFoundException.
+		// A value saved by changeGameDictionary wins. A missing key throws KeyNotFoundException.
+		if(PlayerPrefs.HasKey(levelKey))
+			return PlayerPrefs.GetString(levelKey);
 		return gameDictionary[levelKey];
 	}
 

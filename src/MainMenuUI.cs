@@ -55,6 +55,7 @@ public class MainMenuUI : MonoBehaviour {
                 }
             });
         CommonFunctions.showBannerAds();
+        tmHighScore.text = PlayerPrefs.GetFloat("highscore").ToString("f2");
 		// The array is sized by sounds.length, so length must stay the last enum member. The three
 		// named scene objects must exist.
 		arrSounds = new AudioSource[(int)sounds.length];

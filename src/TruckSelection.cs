@@ -92,7 +92,8 @@ public class TruckSelection : MonoBehaviour {
 			item.TouchUp +=new ObserverColliderTouchEventHandler(processButtonsUp);
 		}
 		
-		// totalCashValue is never assigned in this class, so it shows its default of 0.
+		// Shows the saved cash, which OpenPopupTruckUnlock checks a price against.
+		totalCashValue = PlayerPrefs.GetInt("totalcash");
 		tmTotalCash.text = totalCashValue.ToString();
 	}
 	
@@ -146,6 +147,11 @@ public class TruckSelection : MonoBehaviour {
 			
 			case "btnGo":			
 			
+				// A locked truck opens the purchase popup instead of starting.
+				if(CommonFunctions.getGameDictionaryData("playertruck_" + tankCount + "locked") == "yes") {
+					OpenPopupTruckUnlock(int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + tankCount + "unlockvalue")));
+					break;
+				}
 				// Saved here so the next scene reads the chosen truck from "selectedtank".
 				PlayerPrefs.SetInt("selectedtank", tankCount);
 				Destroy(GameObject.Find("bgmusic"));
@@ -272,6 +278,22 @@ public class TruckSelection : MonoBehaviour {
 				continue;
 			item.transform.GetComponent<Collider>().enabled = true;	
 		}
+	}
+
+	// Pays for and unlocks the shown truck for good when the cash covers it.
+	void doneOk() {
+		if(isEnoughCash) {
+			totalCashValue -= purchaseTruckUnlockedValue;
+			PlayerPrefs.SetInt("totalcash", totalCashValue);
+			tmTotalCash.text = totalCashValue.ToString();
+			CommonFunctions.changeGameDictionary("playertruck_" + tankCount + "locked", "no");
+		}
+		doneCancel();
+	}
+	
+	void doneCancel() {
+		goPopupbg.GetComponent<Renderer>().enabled = false;
+		EnableCollider();
 	}
 
 	void gotoScene(string scenename) {

@@ -215,7 +215,7 @@ namespace UnityEngine
 		public static int seed { get { return _seed; } set { _seed = value; rnd = new System.Random(value); } }
 		// The int overload leaves out its maximum, the float overload keeps it.
 		public static int Range(int min, int max) { return max <= min ? min : rnd.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)rnd.NextDouble() * (max - min); }
+		public static float Range(float min, float max) { return min + (float)(rnd.Next() / (double)(int.MaxValue - 1)) * (max - min); }
 		public static float value { get { return (float)rnd.NextDouble(); } }
 	}
 }

@@ -30,6 +30,8 @@ namespace UnityEngine
 		internal static Dictionary<string, object> values = new Dictionary<string, object>();
 		// Host setting: where Save keeps the values (the example's working folder); none in tests.
 		public static string FilePath;
+		// Host view of every stored value.
+		public static IReadOnlyDictionary<string, object> All { get { return values; } }
 
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
