@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,9 +18,14 @@ public abstract class GameTest
 		if (!Engine.Scenes.ContainsKey("GamePlay")) Scenes.Install();
 		Engine.Reset();
 		Engine.Output = Log.Add;
-		// The game's statics go back to their declared values.
-		foreach (Type type in typeof(carscript).Assembly.GetTypes())
+		// The game's statics go back to their declared values (those left at the default have
+		// no initializer, so they are cleared first).
+		foreach (Type type in typeof(carscript).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
+		{
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 			type.TypeInitializer?.Invoke(null, null);
+		}
 	}
 
 	/// <summary>Typed commands, one a line, as the example reads them.</summary>
