@@ -12,20 +12,22 @@ using Xunit;
 public abstract class GameTest
 {
 	protected readonly List<string> Log = new List<string>();
+	static Dictionary<FieldInfo, object> initial;
+
+	// The game dictionary is changed in place, so it is kept as a copy.
+	static object Copy(object value) { return value is Dictionary<string, string> d ? new Dictionary<string, string>(d) : value; }
 
 	protected GameTest()
 	{
 		if (!Engine.Scenes.ContainsKey("GamePlay")) Scenes.Install();
 		Engine.Reset();
 		Engine.Output = Log.Add;
-		// The game's statics go back to their declared values (those left at the default have
-		// no initializer, so they are cleared first).
-		foreach (Type type in typeof(carscript).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters))
-		{
-			foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-				if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-			type.TypeInitializer?.Invoke(null, null);
-		}
+		// The game's statics go back to their values before the first test.
+		if (initial == null)
+			initial = typeof(carscript).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+				.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+				.Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => Copy(f.GetValue(null)));
+		foreach (var field in initial) field.Key.SetValue(null, Copy(field.Value));
 	}
 
 	/// <summary>Typed commands, one a line, as the example reads them.</summary>
