@@ -335,13 +335,12 @@ public static class Scenes
 		Pool(items, "_explosions", "smallexplosion", true);
 		Pool(items, "_bulletShell", "shell", false);
 		Pool(items, "_powerLife", "powerlife", false);
-		Pool(null, "_rockets", "rocket", false);
-		foreach (AutoDestroy rocket in GameObject.Find("_rockets").GetComponentsInChildren<AutoDestroy>())
-			rocket.enabled = false;
+		// A rocket's AutoDestroy waits for the obstacle it sets off.
+		Pool(null, "_rockets", "rocket", false, false);
 	}
 
 	// Inactive members, each back in the pool after a second once active.
-	static void Pool(GameObject parent, string name, string member, bool isExplosion)
+	static void Pool(GameObject parent, string name, string member, bool isExplosion, bool expires = true)
 	{
 		GameObject pool = Obj(name, parent);
 		for (int i = 0; i < 3; i++)
@@ -350,9 +349,9 @@ public static class Scenes
 			go.transform.parent = pool.transform;
 			go.AddComponent<Collider>();
 			go.GetComponent<AutoDestroy>().isExplosion = isExplosion;
+			go.GetComponent<AutoDestroy>().enabled = expires;
+			go.SetActive(false);
 		}
-		foreach (AutoDestroy item in pool.GetComponentsInChildren<AutoDestroy>())
-			item.gameObject.SetActive(false);
 	}
 
 	static GameObject Obstacle(string name, bool hasAdjascent)

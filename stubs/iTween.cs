@@ -17,6 +17,7 @@ public class iTween : MonoBehaviour
 	public bool isRunning = true;
 
 	Kind kind;
+	Hashtable args;
 	bool isLocal;
 	bool ignoreTimeScale;
 	float duration = 1f;
@@ -45,11 +46,12 @@ public class iTween : MonoBehaviour
 
 	static void Launch(GameObject target, Hashtable args, Kind kind)
 	{
-		// A new tween of the same kind replaces the running one.
+		// A new tween of the same kind replaces the running one; the same request again leaves it running.
 		foreach (iTween old in target.GetComponents<iTween>())
 		{
 			if (old != null && old.kind == kind)
 			{
+				if (old.isRunning && Same(old.args, args)) return;
 				old.isRunning = false;
 				Destroy(old);
 			}
@@ -57,6 +59,7 @@ public class iTween : MonoBehaviour
 
 		iTween tween = target.AddComponent<iTween>();
 		tween.kind = kind;
+		tween.args = args;
 		tween.isLocal = args.ContainsKey("islocal") && Convert.ToBoolean(args["islocal"]);
 		tween.ignoreTimeScale = args.ContainsKey("ignoretimescale") && Convert.ToBoolean(args["ignoretimescale"]);
 		if (args.ContainsKey("time")) tween.duration = Convert.ToSingle(args["time"]);
@@ -97,6 +100,14 @@ public class iTween : MonoBehaviour
 			tween.endAlpha = args.ContainsKey("alpha") ? Convert.ToSingle(args["alpha"]) : tween.startAlpha;
 			break;
 		}
+	}
+
+	static bool Same(Hashtable a, Hashtable b)
+	{
+		if (a.Count != b.Count) return false;
+		foreach (DictionaryEntry e in a)
+			if (!b.ContainsKey(e.Key) || !Equals(e.Value, b[e.Key])) return false;
+		return true;
 	}
 
 	static Vector3 ReadAxes(Hashtable args, Vector3 current)
