@@ -273,13 +273,7 @@ namespace UnityEngine
 			GameObject go = GameObject.Find(name);
 			if (go) return go;
 			string[] parts = name.Split('/');
-			return Objects.FirstOrDefault(o =>
-			{
-				Transform t = o.transform;
-				int i = parts.Length - 1;
-				while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-				return i < 0;
-			});
+			return Objects.FirstOrDefault(o => o.HasPath(parts));
 		}
 
 		/// <summary>A touch reaches only an active object whose collider is enabled.</summary>

@@ -126,14 +126,17 @@ namespace UnityEngine
 		{
 			string[] parts = name.Split('/');
 			foreach (GameObject go in Engine.objects.ToArray())
-			{
-				if (go.destroyed || go.isPrefab || !go.activeInHierarchy) continue;
-				Transform t = go.transform;
-				int i = parts.Length - 1;
-				while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
-				if (i < 0) return go;
-			}
+				if (!go.destroyed && !go.isPrefab && go.activeInHierarchy && go.HasPath(parts)) return go;
 			return null;
+		}
+
+		// The last names of this object's ancestry are the path's parts.
+		internal bool HasPath(string[] parts)
+		{
+			Transform t = transform;
+			int i = parts.Length - 1;
+			while (i >= 0 && t != null && t.name == parts[i]) { t = t.parent; i--; }
+			return i < 0;
 		}
 
 		public static GameObject FindWithTag(string tag)
