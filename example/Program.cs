@@ -82,6 +82,12 @@ public static class Program
 			Console.WriteLine((a ? w[2] : w[1]) + ": not found");
 			return;
 		}
+		// The engine sends no contact to or from an inactive object.
+		if (!a.activeInHierarchy || !b.activeInHierarchy)
+		{
+			Console.WriteLine((a.activeInHierarchy ? w[2] : w[1]) + ": inactive");
+			return;
+		}
 		Engine.Contact(a, b, message);
 		Engine.Frame();
 	}

@@ -20,6 +20,13 @@ public class CombatTests : GameTest
 		Object.Instantiate(Resources.Load("prefabs/" + folder + "/" + name), Truck.transform.position, Quaternion.identity);
 	}
 
+	// A coin of a cash row reaches the truck; the row, a pool member, is switched on first.
+	static void TouchCoin()
+	{
+		Find("cashrow").SetActive(true);
+		Do("touch cashrow/coin playertruck");
+	}
+
 	static float X(string name) { return Find(name).transform.localPosition.x; }
 	static float Bar { get { return Find("bar_green").transform.localScale.x; } }
 	const string NoCash = "Ooops!!!\n\nYou don't have\n\nenough cash";
@@ -43,7 +50,7 @@ public class CombatTests : GameTest
 	public void CoinsAndAmmoPickupsAddToCashAndTheMatchingGun()
 	{
 		Play(3, 500);
-		Do("touch cashrow/coin playertruck");
+		TouchCoin();
 		Assert.False(Find("cashrow/coin").activeSelf);
 		Assert.Equal("520", Text("tmCash"));
 		Assert.Equal(520, PlayerPrefs.GetInt("totalcash"));
@@ -74,7 +81,8 @@ public class CombatTests : GameTest
 		Hit("enemymissile");
 		Assert.True(carscript.isGameOver);
 		Pickup("ammo_bullet_SG");
-		Do("touch cashrow/coin playertruck", "touch ammo_bullet_SG(Clone) playertruck");
+		TouchCoin();
+		Do("touch ammo_bullet_SG(Clone) playertruck");
 		Assert.Equal(50, PlayerPrefs.GetInt("totalcash"));
 		Assert.True(Find("ammo_bullet_SG(Clone)").activeSelf);
 		Assert.Equal("100", Text("tmLeftAmmos1"));
@@ -142,7 +150,8 @@ public class CombatTests : GameTest
 		Assert.Equal("20", Text("tmLeftAmmos1"));
 		Assert.Equal(50f, X("reloadRight"));
 
-		Do("touch cashrow/coin playertruck", "tap btnBulletRight", "wait 0.5");
+		TouchCoin();
+		Do("tap btnBulletRight", "wait 0.5");
 		Assert.Equal("19", Text("tmLeftAmmos1"));
 		Assert.Equal(-18f, X("reloadRight"));
 		Assert.True(Find("reloadRight").transform.localScale.x > 2f);
