@@ -196,11 +196,7 @@ public static class Scenes
 		Button("btnGo", null, 12f, -12f);
 		Button("btnNext", null, 12f);
 		Button("btnPrev", null, -12f);
-		ui.goInAppPopup = Obj("popup_inapp", popup, 100f);
-		Text("title", ui.goInAppPopup, 0f, 3f);
-		Text("msg", ui.goInAppPopup);
-		Button("btnOk", ui.goInAppPopup, -3f, -4f);
-		Button("btnCancel", ui.goInAppPopup, 3f, -4f);
+		ui.goInAppPopup = InAppPopup(popup);
 		ui.tmTotalCash = Text("tmTotalCash", null, 10f, 14f);
 		ui.tmTankName = Text("tmTankName", null, 0f, 40f);
 		ui.tmTankName1 = Text("tmTankName1", null, 0f, 16f);
@@ -519,11 +515,7 @@ public static class Scenes
 		Button("btnSaveMeOk", ui.goPopupSaveme, -3f, -4f);
 		Button("btnSaveMeCancel", ui.goPopupSaveme, 3f, -4f);
 		ui.goPopupSaveme.SetActive(false);
-		ui.goPopupInApp = Obj("popup_inapp", popup, 100f);
-		Text("title", ui.goPopupInApp, 0f, 3f);
-		Text("msg", ui.goPopupInApp);
-		Button("btnOk", ui.goPopupInApp, -3f, -4f);
-		Button("btnCancel", ui.goPopupInApp, 3f, -4f);
+		ui.goPopupInApp = InAppPopup(popup);
 		ui.goSocialPopup = Obj("popup_social", popup, 100f);
 		ui.tmTitle = Text("title", ui.goSocialPopup, 0f, 3f);
 		ui.tmMessage = Text("msg", ui.goSocialPopup);
@@ -538,6 +530,17 @@ public static class Scenes
 		ui.matBtnWhite = new Material("btnWhite");
 		ui.matBtnBlack = new Material("btnBlack");
 		ui.allColliders = buttons.ToArray();
+	}
+
+	// The in-app message popup of both scenes: a title, a message, OK and Cancel.
+	static GameObject InAppPopup(GameObject popup)
+	{
+		GameObject go = Obj("popup_inapp", popup, 100f);
+		Text("title", go, 0f, 3f);
+		Text("msg", go);
+		Button("btnOk", go, -3f, -4f);
+		Button("btnCancel", go, 3f, -4f);
+		return go;
 	}
 
 	// An ammo shop popup: its close button and four packs.
