@@ -213,7 +213,7 @@ public class MachineGun : MonoBehaviour
         while( nextFireTime < Time.time ) 
         {
             //fire the number of shots defined in rounds per shot
-            while(shotCounter < roundsPerShot)
+            while(shotCounter < roundsPerShot && bulletsLeft > 0)
             {
             FireOneShot();
                 shotCounter++;

@@ -59,9 +59,9 @@ public class NosEffect : MonoBehaviour
 
     void OnEnable()
     {
-        // The field is set in Start, which runs after the first OnEnable. So the reset is skipped
-        // on that first enable unless the field was set in the inspector.
-        if (transform)
+        // The renderer and scales are set in Start, which runs after the first OnEnable, so the
+        // reset is skipped on that first enable.
+        if (rnd)
         {
             transform.localScale = vScaleMid;
             rnd.enabled = true;

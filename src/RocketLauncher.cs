@@ -25,7 +25,7 @@ public class RocketLauncher : MonoBehaviour
             // ... create an instance of the projectile ...
                 
             Rigidbody rocketInstance = Instantiate(projectile, new Vector3(trSpawnPoint.position.x, trSpawnPoint.position.y, trSpawnPoint.position.z + 0.1f), trSpawnPoint.rotation) as Rigidbody;
-            rocketInstance.velocity = transform.TransformDirection(new Vector3(transform.position.x, 0, transform.position.z));
+            rocketInstance.velocity = transform.TransformDirection(new Vector3(0, 0, initialSpeed));
             // ... play the firing sound ...
             trSpawnPoint.GetComponent<AudioSource>().Play();
             // ... and set rocket to ignore any collisions with the vehicle.

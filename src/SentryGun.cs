@@ -30,9 +30,9 @@ public class SentryGun : MonoBehaviour
 		//shootAngleDistance, send a message to fire on the player.
 		Vector3 fwd = transform.TransformDirection(Vector3.forward);		
 		Vector3 targetDir = target.position - transform.position;		
-		// Sends Fire to this object every frame the target is within the angle. The firing rate is
-		// left to the receiver.
-		if (Vector3.Angle(fwd, targetDir) <  shootAngleDistance)
+		// Sends Fire to this object every frame the target is within the angle and attackRange. The
+		// firing rate is left to the receiver.
+		if (Vector3.Angle(fwd, targetDir) <  shootAngleDistance && targetDir.magnitude <= attackRange)
 		{
 			SendMessage("Fire"); 
 		} 

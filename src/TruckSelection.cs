@@ -186,6 +186,8 @@ public class TruckSelection : MonoBehaviour {
 	}
 	
 	void done() {
+		// Taps are accepted again once the new truck has dropped in.
+		isAnimating = false;
 		
 		Instantiate(Resources.Load("Prefabs/Effects/cylinder/TruckChangeEffect"), new Vector3(0, -19.35f, 29.8f), Quaternion.identity);
 		auTankFall.Play();
@@ -213,9 +215,6 @@ public class TruckSelection : MonoBehaviour {
 		// done() runs after the drop.
 		showTankDetails(currentTank, false, false);
 
-		// Cleared at once rather than when the tween finishes, so taps are accepted again during
-		// the drop.
-		isAnimating = false;
 	}
 	
 	void showTankDetails(int tankNo, bool isShow, bool isShowAnim) {

@@ -344,9 +344,8 @@ public class carscript : MonoBehaviour
 		
 		//count distance
 		float fTempDistance=Vector3.Distance(transform.position,lastPosition);
-		// Adds |(int)distance - 0.8| per frame, not the raw distance: a 1.6 step adds 0.2, while a
-		// 0.3 step truncates to 0 and still adds 0.8, so a stationary frame counts as 0.8.
-		runDistance+=Mathf.Abs((int)fTempDistance-0.8f);
+		// Adds the distance moved since the last frame.
+		runDistance+=fTempDistance;
 		lastPosition=transform.position;
 		
 	    if(carTransform.position.x > roadBoundary || carTransform.position.x < -(roadBoundary))
@@ -456,7 +455,7 @@ public class carscript : MonoBehaviour
 			stromstatus=StromStatus.FOV;
 			break;
 		case StromStatus.FOV:
-			camMain.fieldOfView-=1;
+			camMain.fieldOfView=Mathf.Max(60,camMain.fieldOfView-1);
 			if(camMain.fieldOfView<=60)
 				stromstatus=StromStatus.deactive;
 			break;

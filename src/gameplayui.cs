@@ -626,6 +626,8 @@ public class GameplayUI : MonoBehaviour {
 			break;
 			
 			case "btnAddLeftAmmo":
+			// The cash may have gone below reloadCost since the button was offered.
+			if(PlayerPrefs.GetInt("totalcash") < reloadCost) { break; }
 			auReload.Play();
 				if(trMissileLeft.gameObject.active) {
 					// Both launchers add 15. If neither is active, the amount left from the last
@@ -635,8 +637,6 @@ public class GameplayUI : MonoBehaviour {
 				if(trRocketLeft.gameObject.active) {
 					purchasedAmmoNumbers = 15;
 				}
-				// The reload buttons are offered only when cash covers reloadCost, so no second
-				// check is made here.
 				showCashMinusEffect(reloadCost);
 				iTween.MoveTo(goReloadLeft, iTween.Hash("x",-50,"time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear, "ignoretimescale", true));
 				iTween.MoveTo(goReloadRight, iTween.Hash("x",50,"time", 0.3f, "islocal", true, "easetype", iTween.EaseType.linear, "ignoretimescale", true));
@@ -650,6 +650,7 @@ public class GameplayUI : MonoBehaviour {
 				BulletCounterLeft();
 			break;
 			case "btnAddRightAmmo":
+				if(PlayerPrefs.GetInt("totalcash") < reloadCost) { break; }
 				auReload.Play();
 				purchasedAmmoNumbers = 50;
 				showCashMinusEffect(reloadCost);

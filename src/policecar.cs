@@ -20,6 +20,7 @@ public class policecar : MonoBehaviour
     public GameObject explosion;
     public GameObject collisionExplosion;
     public float DetonationDelay = 0.2f;
+    private float actualDetonationDelay;
     public GameObject obj3DArrow;
     public GameObject[] cameraShot;
     public bool ObjectDetonated;
@@ -39,6 +40,8 @@ public class policecar : MonoBehaviour
     private void OnEnable()
     {
         countResistance = enemyResistance;
+        // A crash sets the delay to zero, so each spawn takes the configured one back.
+        DetonationDelay = actualDetonationDelay;
         actualRotation = gameObject.transform.rotation;
         actualPosition = gameObject.transform.position;
         ObjectDetonated = false;
@@ -56,6 +59,7 @@ public class policecar : MonoBehaviour
     void Awake()
     {
         objCreateTrack = GameObject.Find("scriptObject");
+        actualDetonationDelay = DetonationDelay;
     }
     // Use this for initialization
     void Start()
@@ -232,6 +236,8 @@ public class policecar : MonoBehaviour
     /// </summary>
     void ResetObject()
     {
+        // The spawned explosion goes back to its pool on its own, so the car lets go of it.
+        enemyExp = null;
         gameObject.GetComponent<Collider>().enabled = true;
         gameObject.transform.position = actualPosition;
         if (!hasAdjascent)

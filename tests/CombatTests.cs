@@ -116,7 +116,7 @@ public class CombatTests : GameTest
 	[Fact]
 	public void GunTypesSetRoundsPerShotAndAnEmptyOrStormBlockedGunFiresNothing()
 	{
-		// A turret gun fires two rounds a shot; with 3 rounds the second shot empties it.
+		// A turret gun fires two rounds a shot; with 3 rounds the second shot fires the last one.
 		var prefab = (GameObject)Resources.Load("prefabs/playertrucks/0_playertruck");
 		prefab.transform.Find("Weapon_Primary").GetComponent<MachineGun>().guntype = MachineGun.GunType.turretgun;
 		PlayerPrefs.SetInt("bullets", 3);
@@ -127,6 +127,7 @@ public class CombatTests : GameTest
 		Do("tap btnBulletRight", "wait 0.3");
 		Assert.Equal("0", Text("tmLeftAmmos1"));
 		Assert.Equal(0, PlayerPrefs.GetInt("bullets"));
+		Assert.Equal(3, Get<MachineGun>("playertruck/Weapon_Primary").shotsFired);
 		Do("wait 2");
 		Do("tap btnBulletRight", "wait 0.3");
 		Assert.Empty(Active("playerbullet"));
@@ -161,6 +162,16 @@ public class CombatTests : GameTest
 		Assert.Equal(69, PlayerPrefs.GetInt("bullets"));
 		Assert.Equal(19, PlayerPrefs.GetInt("totalcash"));
 		Assert.Equal(50f, X("reloadRight"));
+	}
+
+	[Fact]
+	public void AReloadIsRefusedOnceTheCashHasGoneBelowItsCost()
+	{
+		PlayerPrefs.SetInt("bullets", 21);
+		Play(0, 120);
+		Do("tap btnBulletRight", "wait 0.5", "tap btnNOS", "tap btnAddRightAmmo", "wait 0.5");
+		Assert.Equal(20, PlayerPrefs.GetInt("totalcash"));
+		Assert.Equal("20", Text("tmLeftAmmos1"));
 	}
 
 	[Fact]

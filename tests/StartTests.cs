@@ -149,7 +149,7 @@ public class StartTests : GameTest
 		float z = Z("playertruck"), run = carscript.runDistance;
 		Do("wait 1");
 		Assert.InRange(z - Z("playertruck"), 58.8f, 61.2f);
-		Assert.InRange(carscript.runDistance - run, 17f, 19f);
+		Assert.Equal(z - Z("playertruck"), carscript.runDistance - run, 2);
 		Assert.Equal((carscript.runDistance * 0.0005399568f).ToString("f2"), Text("tmDistance"));
 		Assert.Equal("500", Text("tmCash"));
 		Assert.Equal(8f, Camera.main.transform.position.y);

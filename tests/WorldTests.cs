@@ -43,9 +43,14 @@ public class WorldTests : GameTest
 		Assert.Equal(0.22f, jeep.GetComponent<Renderer>().material.color.r, 3);
 		Assert.True(jeep.GetComponent<RotateObject>().enabled);
 		Assert.Single(Active("smallexplosion"));
+		GameObject blast = Active("smallexplosion")[0];
 		int left = gun.bulletsLeft;
 		Do("wait 2");
 		Assert.Equal(left, gun.bulletsLeft);
+		// Recycled and spawned again, the jeep leaves its old explosion where it was.
+		jeep.SetActive(false);
+		Spawn("enemy_jeep", 100f);
+		Assert.NotEqual(jeep.transform.position, blast.transform.position);
 		Assert.Equal(0, Engine.ExceptionCount);
 	}
 
@@ -139,11 +144,16 @@ public class WorldTests : GameTest
 		Assert.Equal(100f, launcher.ammoCount);
 		Do("wait 1.5");
 		Assert.True(Vector3.Angle(turret.forward, Truck.transform.position - turret.position) < 10f);
-		float fired = 100f - launcher.ammoCount;
-		Assert.InRange(fired, 1f, 2f);
-		Do("wait 2");
-		Assert.InRange(100f - launcher.ammoCount - fired, 3f, 4f);
+		// Out of its attack range (100) it holds fire; within it, it fires at its reload rate
+		// (0.5 s), each rocket at initialSpeed along the turret's forward.
+		Assert.Equal(100f, launcher.ammoCount);
+		Spawn("enemy_sentry", 90f);
+		Do("wait 1.2");
+		Assert.InRange(100f - launcher.ammoCount, 2f, 3f);
 		Assert.True(Active("sentrybullet(Clone)").Length >= 2);
+		Vector3 velocity = Active("sentrybullet(Clone)")[0].GetComponent<Rigidbody>().velocity;
+		Assert.Equal(launcher.initialSpeed, velocity.magnitude, 3);
+		Assert.True(Vector3.Angle(velocity, turret.forward) < 10f);
 
 		Do("hit sentrybullet(Clone) trafficcar");
 		Assert.False(Find("trafficcar").activeSelf);
@@ -189,6 +199,10 @@ public class WorldTests : GameTest
 	[Fact]
 	public void NOSBoostsForTwelveSecondsThenBlinksAndTheViewNarrows()
 	{
+		// The flame's transform may be set in the inspector.
+		var prefab = (GameObject)Resources.Load("prefabs/playertrucks/0_playertruck");
+		NosEffect nos = prefab.transform.Find("power1").GetComponent<NosEffect>();
+		nos.transform = ((Component)nos).transform;
 		Play(0, 500);
 		Do("tap btnNOS", "wait 1");
 		Assert.Equal(400, PlayerPrefs.GetInt("totalcash"));
