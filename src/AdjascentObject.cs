@@ -68,7 +68,7 @@ public class AdjascentObject : MonoBehaviour
 		ForceDirection = new Vector3(Random.Range(-10, 11), Random.Range(5, 10), 0);
 		ForceVolume = Random.Range(300, 700);
 		gameObject.GetComponent<Rigidbody>().AddForce(ForceDirection * ForceVolume);
-		((RotateObject)gameObject.transform.GetComponent(typeof(RotateObject))).enabled = true;
+		gameObject.transform.GetComponent<RotateObject>().enabled = true;
 		if(gameObject.GetComponent<AudioSource>())
 			gameObject.GetComponent<AudioSource>().Play();
 	}
@@ -80,7 +80,7 @@ public class AdjascentObject : MonoBehaviour
 		gameObject.GetComponent<Rigidbody>().velocity = Vector3.zero;
 		gameObject.transform.position = actualPosition;
 		gameObject.transform.rotation = actualRotation;
-		((RotateObject)gameObject.GetComponent(typeof(RotateObject))).enabled = false;
+		gameObject.GetComponent<RotateObject>().enabled = false;
 		gameObject.GetComponent<Collider>().enabled = true;
 		// FreezeAll holds the object still until DetonateChild clears the constraints.
 		gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeAll;

@@ -91,7 +91,7 @@ public class MainMenuUI : MonoBehaviour {
 		foreach(ObserverCollider collider in allColliders) {
             // These two close/ok buttons are never toggled. true enables every other collider.
             if (collider.name == "btnCreditClose" || collider.name == "btnSocialOk") continue;
-            ((Component)collider.transform).GetComponent<Collider>().enabled = isDisable;
+            collider.transform.GetComponent<Collider>().enabled = isDisable;
 		}
 	}
 

@@ -634,7 +634,7 @@ public class carscript : MonoBehaviour
 		else
 		{
 			// The same damage value is sent to the UI lifebar, so both stay in step.
-			cntPlayerLife-=(int)damage;
+			cntPlayerLife-=damage;
 			objGamePlayUI.SendMessage("LifebarMinus",damage);
 		}
 	}

@@ -112,7 +112,7 @@ public class GameplayUI : MonoBehaviour {
 		reloadPosition = trMissileLeft.position.x + 2;
 		achievementBox = GameObject.Find("achievement_box");
 
-		objCreateTrack = GameObject.Find("scriptObject") as GameObject;
+		objCreateTrack = GameObject.Find("scriptObject");
 		objCarScript = GameObject.Find("playertruck").GetComponent<carscript>();
 
 		trCamMain = GameObject.Find("Main Camera").transform;

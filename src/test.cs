@@ -10,9 +10,9 @@ public class test : MonoBehaviour {
 	void Start () {
 		// Channels run 0 to 1, so 25/255 is about 0.098 grey, 50/255 about 0.196, and emission is
 		// black.
-		effectColor = new Color(25f/(float)255f,25f/(float)255f,25f/(float)255f);
-		effectSpecColor = new Color(50f/(float)255f,50f/(float)255f,50f/(float)255f);
-		effectEmissionColor = new Color(0f/(float)255f,0f/(float)255f,0f/(float)255f);
+		effectColor = new Color(25f/255f,25f/255f,25f/255f);
+		effectSpecColor = new Color(50f/255f,50f/255f,50f/255f);
+		effectEmissionColor = new Color(0f/255f,0f/255f,0f/255f);
 	}
 	
 // Update is called once per frame
