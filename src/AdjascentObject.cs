@@ -57,7 +57,7 @@ public class AdjascentObject : MonoBehaviour
 		{
 			// The explosion field only decides whether an effect appears; the effect itself comes
 			// from smallExpPool.
-			GameObject expEffect = smallExpPool.SpawnRandom(transform.position, transform.rotation);
+			smallExpPool.SpawnRandom(transform.position, transform.rotation);
 		}
 		effectColor = new Color(0.22f, 0.22f, 0.22f);
 		gameObject.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;

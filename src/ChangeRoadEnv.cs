@@ -61,7 +61,6 @@ public class ChangeRoadEnv : MonoBehaviour {
 	void OnTriggerEnter(Collider collision)
 	{
 		Transform myTransform = collision.gameObject.transform;
-		string strTag = collision.gameObject.tag;
 
 		if (myTransform.name == "playertruck" && this.gameObject.tag == "tagBridgeStart")
 		{
@@ -86,16 +85,12 @@ public class ChangeRoadEnv : MonoBehaviour {
 				case "grassground":
 					rain.GetComponent<ParticleEmitter>().emit = false;
 					snow.GetComponent<ParticleEmitter>().emit = true;
-					Renderer r1 = goGround.GetComponent<Renderer>();
-					Material m = matGroundSnow;
-					goGround3.GetComponent<Renderer>().material = m;
-					m = m;
-					goGround2.GetComponent<Renderer>().material = m;
-					m = m;
-					goGround1.GetComponent<Renderer>().material = m;
+					goGround3.GetComponent<Renderer>().material = matGroundSnow;
+					goGround2.GetComponent<Renderer>().material = matGroundSnow;
+					goGround1.GetComponent<Renderer>().material = matGroundSnow;
 					// The main ground is set last because its material name decides the next
 					// switch.
-					r1.material = m;
+					goGround.GetComponent<Renderer>().material = matGroundSnow;
 					goRoad = GameObject.Find("track_jungle/Level2");
 					goRoad1 = GameObject.Find("track_jungle1/Level2");
 					goRoad2 = GameObject.Find("track_jungle2/Level2");
@@ -105,14 +100,10 @@ public class ChangeRoadEnv : MonoBehaviour {
 				break;
 				case "snowground":
 					snow.GetComponent<ParticleEmitter>().emit = false;
-					Renderer r2 = goGround.GetComponent<Renderer>();
-					m = matGroundDry;
-					goGround3.GetComponent<Renderer>().material = m;
-					m = m;
-					goGround2.GetComponent<Renderer>().material = m;
-					m = m;
-					goGround1.GetComponent<Renderer>().material = m;
-					r2.material = m;
+					goGround3.GetComponent<Renderer>().material = matGroundDry;
+					goGround2.GetComponent<Renderer>().material = matGroundDry;
+					goGround1.GetComponent<Renderer>().material = matGroundDry;
+					goGround.GetComponent<Renderer>().material = matGroundDry;
 					goRoad = GameObject.Find("track_jungle/Level3");
 					goRoad1 = GameObject.Find("track_jungle1/Level3");
 					goRoad2 = GameObject.Find("track_jungle2/Level3");
@@ -122,14 +113,10 @@ public class ChangeRoadEnv : MonoBehaviour {
 				break;
 				case "dryground":
 					rain.GetComponent<ParticleEmitter>().emit = true;
-					Renderer r3 = goGround.GetComponent<Renderer>();
-					m = matGroundJungle;
-					goGround3.GetComponent<Renderer>().material = m;
-					m = m;
-					goGround2.GetComponent<Renderer>().material = m;
-					m = m;
-					goGround1.GetComponent<Renderer>().material = m;
-					r3.material = m;
+					goGround3.GetComponent<Renderer>().material = matGroundJungle;
+					goGround2.GetComponent<Renderer>().material = matGroundJungle;
+					goGround1.GetComponent<Renderer>().material = matGroundJungle;
+					goGround.GetComponent<Renderer>().material = matGroundJungle;
 					goRoad = GameObject.Find("track_jungle/Level1");
 					goRoad1 = GameObject.Find("track_jungle1/Level1");
 					goRoad2 = GameObject.Find("track_jungle2/Level1");

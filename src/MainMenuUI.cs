@@ -96,7 +96,6 @@ public class MainMenuUI : MonoBehaviour {
 	}
 
 	public void processButtonsDown(ObserverTouch source) {
-		string name = source.TouchCollider.name;
 		if(source.TouchCollider.gameObject.GetComponent<Renderer>() != null)
 			source.TouchCollider.gameObject.GetComponent<Renderer>().material.SetColor("_TintColor", new Color(0.66f, 0.66f, 0.66f, 1f));
 

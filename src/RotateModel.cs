@@ -42,7 +42,7 @@ public class RotateModel : MonoBehaviour
         // entries, and they are applied to the first child.
         if(GUI.Button(new Rect(Screen.width - 100, 0, 100, 100), "Red"))
         {
-            transform.GetChild(0).GetComponent<Renderer>().material  = matColor[0]; ;
+            transform.GetChild(0).GetComponent<Renderer>().material  = matColor[0];
         }
         if(GUI.Button(new Rect(Screen.width - 100, 110, 100, 100), "Yellow"))
         {

@@ -313,7 +313,7 @@ public class createtrack : MonoBehaviour
             return;
         }
 
-        GameObject go = cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary), 0f, Camera.main.transform.position.z - AddPointsCollectDist), Quaternion.identity, true);
+        cashPool.Spawn(new Vector3(UnityEngine.Random.Range(-roadBoundary, roadBoundary), 0f, Camera.main.transform.position.z - AddPointsCollectDist), Quaternion.identity, true);
     }
 
     void AddObstacles()

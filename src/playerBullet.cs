@@ -85,7 +85,7 @@ public class playerBullet : MonoBehaviour
         if (collision.gameObject.transform.root.tag != "tagObstacles")
         {
             Vector3 pt_col = collision.contacts[0].point;
-            GameObject go = smallExpPool.SpawnRandom(pt_col, Quaternion.identity);
+            smallExpPool.SpawnRandom(pt_col, Quaternion.identity);
             Kill();
         }
     }
