@@ -204,8 +204,8 @@ public class carscript : MonoBehaviour
 	
 	void Awake()
 	{
-		// -1 keeps the screen from sleeping during play.
-		Screen.sleepTimeout=(-1);
+		// Keeps the screen from sleeping during play.
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		stromstatus=StromStatus.deactive;
 		// Counts every scene load as a fight in saved preferences.
 		PlayerPrefs.SetInt("totalfights",PlayerPrefs.GetInt("totalfights")+1);
@@ -232,7 +232,7 @@ public class carscript : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		Screen.sleepTimeout=(-1);
+		Screen.sleepTimeout=SleepTimeout.NeverSleep;
 		// The intro coroutine first waits 0.2 s, so the sound array filled below is ready before
 		// it plays any sound.
 		StartCoroutine(StartingScenario());

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Time, PlayerPrefs, Input, GUI, Application, Screen,
+// Stand-in for the Unity engine: Time, PlayerPrefs, Input, GUI, Application, Screen, SleepTimeout,
 // RenderSettings, AudioListener, Debug, Resources and Social.
 using System;
 using System.Collections.Generic;
@@ -99,6 +99,11 @@ namespace UnityEngine
 		public static int height { get { return 720; } }
 		public static int sleepTimeout;
 		public static bool autorotateToPortrait, autorotateToPortraitUpsideDown;
+	}
+
+	public static class SleepTimeout
+	{
+		public const int NeverSleep = -1;
 	}
 
 	public static class RenderSettings { public static float haloStrength; }
