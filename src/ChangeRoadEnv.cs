@@ -60,9 +60,9 @@ public class ChangeRoadEnv : MonoBehaviour {
 	// 충돌체크
 	void OnTriggerEnter(Collider collision)
 	{
-		Transform myTransform = collision.gameObject.transform;
+		Transform trCollision = collision.gameObject.transform;
 
-		if (myTransform.name == "playertruck" && this.gameObject.tag == "tagBridgeStart")
+		if (trCollision.name == "playertruck" && this.gameObject.tag == "tagBridgeStart")
 		{
 			// Unity names material instances like "snowground (Instance)", so the first
 			// space-separated word is the base name.

@@ -63,12 +63,12 @@ public class CommonFunctions : MonoBehaviour
 		return int.Parse(levelName.Substring(len));
 	}
 
-	static public string getGameDictionaryData(string levelKey)
+	static public string getGameDictionaryData(string key)
 	{
 		// A value saved by changeGameDictionary wins. A missing key throws KeyNotFoundException.
-		if(PlayerPrefs.HasKey(levelKey))
-			return PlayerPrefs.GetString(levelKey);
-		return gameDictionary[levelKey];
+		if(PlayerPrefs.HasKey(key))
+			return PlayerPrefs.GetString(key);
+		return gameDictionary[key];
 	}
 
 	static public void changeGameDictionary(string key, string val)

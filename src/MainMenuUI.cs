@@ -86,12 +86,12 @@ public class MainMenuUI : MonoBehaviour {
         }
 	}
 	
-	void EnableAllCollider(bool isDisable)
+	void EnableAllCollider(bool isEnable)
 	{
 		foreach(ObserverCollider collider in allColliders) {
             // These two close/ok buttons are never toggled. true enables every other collider.
             if (collider.name == "btnCreditClose" || collider.name == "btnSocialOk") continue;
-            collider.transform.GetComponent<Collider>().enabled = isDisable;
+            collider.transform.GetComponent<Collider>().enabled = isEnable;
 		}
 	}
 

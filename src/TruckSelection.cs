@@ -34,7 +34,7 @@ public class TruckSelection : MonoBehaviour {
 	public GameObject[] objTanksWeapon;
 	public GameObject[] objTankMessages;	
 	
-	int tankCount;	
+	int selectedTank;	
 	int currentTank;
 	
 	public AudioSource auRocket;	
@@ -66,12 +66,12 @@ public class TruckSelection : MonoBehaviour {
 
 		// The stored selection is the first truck shown; it must be a valid index into objTanks,
 		// objTanksLife and objTanksWeapon.
-		tankCount = PlayerPrefs.GetInt("selectedtank");
+		selectedTank = PlayerPrefs.GetInt("selectedtank");
 
-		objTanks[tankCount].SetActive(true);
+		objTanks[selectedTank].SetActive(true);
 		// The truck drops to y -19 in 0.25 s, and done() then plays the effect and shows its
 		// details.
-		iTween.MoveTo(objTanks[tankCount], iTween.Hash("y", -19f , "time", 0.25f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
+		iTween.MoveTo(objTanks[selectedTank], iTween.Hash("y", -19f , "time", 0.25f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
 						
 
 	}
@@ -148,37 +148,37 @@ public class TruckSelection : MonoBehaviour {
 			case "btnGo":			
 			
 				// A locked truck opens the purchase popup instead of starting.
-				if(CommonFunctions.getGameDictionaryData("playertruck_" + tankCount + "locked") == "yes") {
-					OpenPopupTruckUnlock(int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + tankCount + "unlockvalue")));
+				if(CommonFunctions.getGameDictionaryData("playertruck_" + selectedTank + "locked") == "yes") {
+					OpenPopupTruckUnlock(int.Parse(CommonFunctions.getGameDictionaryData("playertruck_" + selectedTank + "unlockvalue")));
 					break;
 				}
 				// Saved here so the next scene reads the chosen truck from "selectedtank".
-				PlayerPrefs.SetInt("selectedtank", tankCount);
+				PlayerPrefs.SetInt("selectedtank", selectedTank);
 				Destroy(GameObject.Find("bgmusic"));
 				gotoScene("loading");
 				
 				break;
 				
 			case "btnNext":					
-				currentTank = tankCount;
+				currentTank = selectedTank;
 				// Next wraps from the last truck to 0, and Prev wraps from 0 to the last, e.g.
 				// with 4 trucks: 3 to 0 and 0 to 3.
-				if(tankCount < CommonFunctions.totalPlayerTrucks - 1) {
-					tankCount++;
+				if(selectedTank < CommonFunctions.totalPlayerTrucks - 1) {
+					selectedTank++;
 				}
 				else {
-					tankCount = 0;
+					selectedTank = 0;
 				}
 					NextPrevTanks();
 				break;
 				
 			case "btnPrev":					
-				currentTank = tankCount;
-				if(tankCount > 0) {				
-					tankCount--;
+				currentTank = selectedTank;
+				if(selectedTank > 0) {				
+					selectedTank--;
 				}
 				else {
-					tankCount = CommonFunctions.totalPlayerTrucks - 1;
+					selectedTank = CommonFunctions.totalPlayerTrucks - 1;
 				}
 					NextPrevTanks();
 				break;
@@ -191,7 +191,7 @@ public class TruckSelection : MonoBehaviour {
 		
 		Instantiate(Resources.Load("Prefabs/Effects/cylinder/TruckChangeEffect"), new Vector3(0, -19.35f, 29.8f), Quaternion.identity);
 		auTankFall.Play();
-		showTankDetails(tankCount, true, true);				
+		showTankDetails(selectedTank, true, true);				
 	}
 	
 		/// <summary>
@@ -207,9 +207,9 @@ public class TruckSelection : MonoBehaviour {
 									
 		objTanks[currentTank].transform.position = new Vector3(0f, 9f, 30.2f);
 		objTanks[currentTank].SetActive(false);
-		objTanks[tankCount].SetActive(true);
+		objTanks[selectedTank].SetActive(true);
 		
-		iTween.MoveTo(objTanks[tankCount], iTween.Hash("y", -19f , "time", 0.25f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
+		iTween.MoveTo(objTanks[selectedTank], iTween.Hash("y", -19f , "time", 0.25f, "easetype", iTween.EaseType.linear, "oncomplete", "done", "oncompletetarget", gameObject));
 		
 		// Only hides the old truck's life and weapon panels; the new truck's panels appear when
 		// done() runs after the drop.
@@ -285,7 +285,7 @@ public class TruckSelection : MonoBehaviour {
 			totalCashValue -= purchaseTruckUnlockedValue;
 			PlayerPrefs.SetInt("totalcash", totalCashValue);
 			tmTotalCash.text = totalCashValue.ToString();
-			CommonFunctions.changeGameDictionary("playertruck_" + tankCount + "locked", "no");
+			CommonFunctions.changeGameDictionary("playertruck_" + selectedTank + "locked", "no");
 		}
 		doneCancel();
 	}

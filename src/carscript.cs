@@ -591,8 +591,8 @@ public class carscript : MonoBehaviour
 			return;
 		}
 		// Hits are matched by object name, not by tag.
-		string strTag=collision.gameObject.name;
-		switch(strTag)
+		string strName=collision.gameObject.name;
+		switch(strName)
 		{
 		case "enemybullet":
 			// Damage is only applied while lives remain above zero; a single missile can still

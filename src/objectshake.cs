@@ -7,7 +7,7 @@ public class objectshake : MonoBehaviour
 {
     public float minRange;
     public float maxRange;
-    Vector3 playerTruck;
+    Vector3 vLocalPosition;
     // Use this for initialization
     void Start()
     {
@@ -24,8 +24,8 @@ public class objectshake : MonoBehaviour
 
         // The position is copied, changed and written back because a single component of
         // transform.localPosition cannot be set directly.
-        playerTruck = transform.localPosition;
-        playerTruck.z = UnityEngine.Random.Range(minRange, maxRange);
-        transform.localPosition = playerTruck;
+        vLocalPosition = transform.localPosition;
+        vLocalPosition.z = UnityEngine.Random.Range(minRange, maxRange);
+        transform.localPosition = vLocalPosition;
     }
 }
